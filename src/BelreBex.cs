@@ -3,6 +3,7 @@ namespace BelreBex
     using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
 
     /// <summary>
     /// Hidden event sink for _ITIFFUtilsEvents; the interface declares no members here, so the sink
@@ -87,6 +88,80 @@ namespace BelreBex
     }
 
     /// <summary>
+    /// Joins the events of _IImageViewerEvents_Event to the viewer's connection point: one sink is
+    /// advised while any handler is attached, and its delegate fields hold the combined handlers.
+    /// </summary>
+    internal sealed class _IImageViewerEvents_EventProvider : _IImageViewerEvents_Event, IDisposable
+    {
+        private IConnectionPointContainer m_ConnectionPointContainer;
+        private IConnectionPoint m_ConnectionPoint;
+        private _IImageViewerEvents_SinkHelper m_Sink;
+
+        public _IImageViewerEvents_EventProvider(object pointContainer)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer) pointContainer;
+        }
+
+        /// <summary>
+        /// Advises a sink for the first handler; later handlers share it.
+        /// </summary>
+        private _IImageViewerEvents_SinkHelper Sink()
+        {
+            if (this.m_Sink == null)
+            {
+                Guid iid = typeof(_IImageViewerEvents).GUID;
+                this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out this.m_ConnectionPoint);
+                _IImageViewerEvents_SinkHelper sink = new _IImageViewerEvents_SinkHelper();
+                this.m_ConnectionPoint.Advise(sink, out sink.m_dwCookie);
+                this.m_Sink = sink;
+            }
+            return this.m_Sink;
+        }
+
+        /// <summary>
+        /// Unadvises the sink once its last handler is gone, or always when all is true.
+        /// </summary>
+        private void Release(bool all)
+        {
+            _IImageViewerEvents_SinkHelper sink = this.m_Sink;
+            if (sink == null || (!all && (sink.m_MouseDownDelegate != null || sink.m_MouseUpDelegate != null || sink.m_ImageLoadedDelegate != null)))
+            {
+                return;
+            }
+            this.m_ConnectionPoint.Unadvise(sink.m_dwCookie);
+            sink.m_dwCookie = 0;
+            this.m_Sink = null;
+            this.m_ConnectionPoint = null;
+        }
+
+        public event _IImageViewerEvents_MouseDownEventHandler MouseDown
+        {
+            add { lock (this) { this.Sink().m_MouseDownDelegate += value; } }
+            remove { lock (this) { if (this.m_Sink != null) { this.m_Sink.m_MouseDownDelegate -= value; this.Release(false); } } }
+        }
+
+        public event _IImageViewerEvents_MouseUpEventHandler MouseUp
+        {
+            add { lock (this) { this.Sink().m_MouseUpDelegate += value; } }
+            remove { lock (this) { if (this.m_Sink != null) { this.m_Sink.m_MouseUpDelegate -= value; this.Release(false); } } }
+        }
+
+        public event _IImageViewerEvents_ImageLoadedEventHandler ImageLoaded
+        {
+            add { lock (this) { this.Sink().m_ImageLoadedDelegate += value; } }
+            remove { lock (this) { if (this.m_Sink != null) { this.m_Sink.m_ImageLoadedDelegate -= value; this.Release(false); } } }
+        }
+
+        public void Dispose()
+        {
+            lock (this)
+            {
+                this.Release(true);
+            }
+        }
+    }
+
+    /// <summary>
     /// Hidden sink for scanner events; like the TIFF sink it exposes no callbacks here and only
     /// keeps the Advise cookie.
     /// </summary>
@@ -134,15 +209,6 @@ namespace BelreBex
     }
 
     /// <summary>
-    /// Values are passed to Binarize as 0 and 1; keep the order to match the native method codes.
-    /// </summary>
-    public enum BinarizationMethodEnum
-    {
-        BM_Simple,
-        BM_ErrorDiffusion
-    }
-
-    /// <summary>
     /// Dual interface: callers may bind by vtable or by IDispatch, so both the method order and the
     /// DispIds must match the type library.
     /// </summary>
@@ -158,190 +224,11 @@ namespace BelreBex
     }
 
     /// <summary>
-    /// Core image interface. Methods are dispatched by DispId, not by declaration position within
-    /// dispatch, so gaps in the numbering are expected.
+    /// Coclass interface of the annotation collection: new AnnotationCollection() creates an
+    /// AnnotationCollectionClass.
     /// </summary>
-    [ComImport, Guid("305D0862-D37B-4F2B-BFF7-282AD497721A"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
-    public interface IImageObject
+    [ComImport, CoClass(typeof(AnnotationCollectionClass)), Guid("38603AD6-6584-4F0A-8BF1-1F981C005BE1")]
+    public interface AnnotationCollection : IAnnotationCollection
     {
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
-        void LoadFromFile([MarshalAs(UnmanagedType.BStr)] string fileName, int frame);
-        /// <summary>
-        /// Bitmap and palette handles are passed as 32-bit ints, so this signature only carries
-        /// handles that fit in 32 bits.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x11)]
-        void LoadFromBitmap(int hBmp, int hPalette);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x12)]
-        void LoadFromDIB(int hDIB);
-        /// <summary>
-        /// The data is passed by reference as a SAFEARRAY; dataLen gives how many bytes to read
-        /// from it, and frame picks the page to decode.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x13)]
-        void LoadFromMemFile(ref Array fileData, int dataLen, int frame);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
-        void SaveToFileTIFF([MarshalAs(UnmanagedType.BStr)] string fileName, TIFFCompressionEnum compression);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
-        void SaveToFileJPEG([MarshalAs(UnmanagedType.BStr)] string fileName, int quality);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x1d)]
-        void SaveToFileBMP([MarshalAs(UnmanagedType.BStr)] string fileName);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x1e)]
-        void SaveToFilePNG([MarshalAs(UnmanagedType.BStr)] string fileName);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(10)]
-        void ConvertToGrayScale();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(11)]
-        void Flip();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(12)]
-        void Mirror();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(13)]
-        void Negative();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(14)]
-        void RotateRight();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(15)]
-        void RotateLeft();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x10)]
-        void Rotate(float angle, InterpolationMethodEnum inMethod, OverflowMethodEnum ofMethod, bool bKeepOriginalSize);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(20)]
-        void Binarize(BinarizationMethodEnum method);
-        /// <summary>
-        /// Result is returned through the ref parameter rather than a return value, matching the
-        /// HRESULT-returning native signature.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x15)]
-        void GetSkewAngle(ref float angle);
-        /// <summary>
-        /// ksize is the kernel size for the morphological filters Despeckle, Dilate and Erode.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x16)]
-        void Despeckle(int ksize);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x17)]
-        void Dilate(int ksize);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x18)]
-        void Erode(int ksize);
-        /// <summary>
-        /// Results come back through pVal; threshold is passed straight to the native test.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x19)]
-        void IsBlank(int threshold, ref bool pVal);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x1a)]
-        void ChangeBrightnessContrast(int brightness, int contrast);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x1b)]
-        void IsGrayScale(ref bool pVal);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x22)]
-        void SetFrame(int frame);
-        /// <summary>
-        /// Native failures surface as COM exceptions; this call retrieves the component's text for
-        /// the most recent error.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x25)]
-        void GetLastErrorText([MarshalAs(UnmanagedType.BStr)] ref string errorText);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x26)]
-        void Save([MarshalAs(UnmanagedType.BStr)] string fileName);
-        /// <summary>
-        /// pBuffer is a raw address narrowed to int; stride is the byte length of one row, so a
-        /// 100-pixel-wide 24-bit buffer has a stride of at least 300.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x29)]
-        void LoadFromBuffer(int pBuffer, int Width, int Height, int stride, int Bpp);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x2a)]
-        void TooLight(int threshold, ref bool pVal);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x2b)]
-        void TooDark(int threshold, ref bool pVal);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x2d)]
-        void IsBlankRect(int threshold, int left, int top, int right, int bottom, ref bool pVal);
-        /// <summary>
-        /// The cropped result is returned through Image by reference.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x2e)]
-        void Crop(int left, int top, int right, int bottom, [MarshalAs(UnmanagedType.Interface)] ref BelreBex.ImageObject Image);
-    }
-
-    /// <summary>
-    /// Ordered collection of pages; SaveToFileTIFF writes the items as one multi-page TIFF in
-    /// collection order.
-    /// </summary>
-    [ComImport, Guid("EDD8D93F-CFEE-4CD2-A82E-EA8CB26E409E"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
-    public interface IImageObjectCollection
-    {
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        void Add([MarshalAs(UnmanagedType.Interface)] ImageObject Item);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
-        void Remove([MarshalAs(UnmanagedType.Interface)] ImageObject Item);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
-        void RemoveAt(int index);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(6)]
-        void Insert(int index, [MarshalAs(UnmanagedType.Interface)] ImageObject Item);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
-        void SaveToFileTIFF([MarshalAs(UnmanagedType.BStr)] string fileName, TIFFCompressionEnum compression);
-    }
-
-    [ComImport, TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual), Guid("77E33D44-5387-4EB9-AA11-2E193D63999C")]
-    public interface IImageViewer
-    {
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
-        void Refresh();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(7)]
-        void ResetPages();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(8)]
-        void ZoomIn();
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(9)]
-        void ZoomOut();
-    }
-
-    /// <summary>
-    /// License interface. The out strings are BSTRs filled in by the native side through ref
-    /// parameters.
-    /// </summary>
-    [ComImport, Guid("802E706A-DA7C-4BA8-8A49-B30EB90FE8A7"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
-    public interface ILicManager
-    {
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
-        void AddLicenseKey([MarshalAs(UnmanagedType.BStr)] string licenseKey);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
-        void ActivateLicenseOnline([MarshalAs(UnmanagedType.BStr)] string licenseKey, [MarshalAs(UnmanagedType.BStr)] ref string errorMessage);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        void GetActivationLink([MarshalAs(UnmanagedType.BStr)] string licenseKey, [MarshalAs(UnmanagedType.BStr)] ref string activationLink);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
-        void SetActivationCode([MarshalAs(UnmanagedType.BStr)] string ActivationCode);
-    }
-
-    [ComImport, TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual), Guid("66E408AF-3D0F-41A8-BA4E-0EEDE82ACE94")]
-    public interface ITIFFUtils
-    {
-        /// <summary>
-        /// Splits the source at pageNumber into two destination files.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
-        void SplitByPage([MarshalAs(UnmanagedType.BStr)] string sourceFileName, int pageNumber, [MarshalAs(UnmanagedType.BStr)] string destFileName1, [MarshalAs(UnmanagedType.BStr)] string destFileName2);
-        /// <summary>
-        /// pageSequenceStr and nameTemplate are passed to the native component as given; this
-        /// binding does not parse them.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(2)]
-        void SplitByPages([MarshalAs(UnmanagedType.BStr)] string sourceFileName, [MarshalAs(UnmanagedType.BStr)] string nameTemplate, [MarshalAs(UnmanagedType.BStr)] string pageSequenceStr);
-        /// <summary>
-        /// portionSize is the number of pages per output file.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(3)]
-        void SplitToPortions([MarshalAs(UnmanagedType.BStr)] string sourceFileName, [MarshalAs(UnmanagedType.BStr)] string nameTemplate, int portionSize);
-        /// <summary>
-        /// Combines fileName with otherFileName.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(4)]
-        void Merge([MarshalAs(UnmanagedType.BStr)] string fileName, [MarshalAs(UnmanagedType.BStr)] string otherFileName);
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(5)]
-        void DeletePage([MarshalAs(UnmanagedType.BStr)] string fileName, int pageNumber);
-    }
-
-    [ComImport, Guid("502F44F6-FADA-42AD-8E94-58DBC0B45A30"), TypeLibType(TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
-    public interface ITwain
-    {
-        /// <summary>
-        /// Starts scanner acquisition; any results are delivered through the _ITwainEvents
-        /// connection point, not through a return value.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(1)]
-        void Acquire();
     }
 }

@@ -88,6 +88,59 @@ namespace BelreBex
         [In] int imgy);
     
     /// <summary>
+    /// Events of _IImageViewerEvents; the provider joins them to the viewer's connection point
+    /// </summary>
+    [ComEventInterface(typeof(_IImageViewerEvents), typeof(_IImageViewerEvents_EventProvider))]
+    [ComVisible(false)]
+    public interface _IImageViewerEvents_Event
+    {
+        
+        event _IImageViewerEvents_MouseDownEventHandler MouseDown;
+        
+        event _IImageViewerEvents_MouseUpEventHandler MouseUp;
+        
+        event _IImageViewerEvents_ImageLoadedEventHandler ImageLoaded;
+    }
+    
+    /// <summary>
+    /// Source interface of TIFFUtils; it declares no members here
+    /// </summary>
+    [ComImport()]
+    [Guid("9C7BF584-023C-4B77-A25B-775E4E206C63")]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _ITIFFUtilsEvents
+    {
+    }
+    
+    /// <summary>
+    /// Events of _ITIFFUtilsEvents: none
+    /// </summary>
+    [ComVisible(false)]
+    public interface _ITIFFUtilsEvents_Event
+    {
+    }
+    
+    /// <summary>
+    /// Source interface of Twain; it declares no members here
+    /// </summary>
+    [ComImport()]
+    [Guid("F7F59523-81A3-474A-8AA4-E6EE4D6A6704")]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _ITwainEvents
+    {
+    }
+    
+    /// <summary>
+    /// Events of _ITwainEvents: none
+    /// </summary>
+    [ComVisible(false)]
+    public interface _ITwainEvents_Event
+    {
+    }
+    
+    /// <summary>
     /// Метод интерполяции изображения
     /// </summary>
     public enum InterpolationMethodEnum
@@ -219,6 +272,7 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.ImageObject
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(ImageObjectClass))]
     [Guid("FB592E29-EF46-4BBA-A15C-8249ECD70AE9")]
     public interface ImageObject : IImageObject
@@ -228,8 +282,8 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.ImageViewer
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(ImageViewerClass))]
-    [ComSourceInterfaces("BelreBex._IImageViewerEvents\0\0")]
     [Guid("19DF1950-F74D-4834-BAC7-8972BD5A9EF4")]
     public interface ImageViewer : IImageViewer, _IImageViewerEvents_Event
     {
@@ -491,6 +545,7 @@ namespace BelreBex
     
     /// <summary>
     /// Класс GraphicsLib.IImageObject
+    /// Core image interface.
     /// </summary>
     [ComImport()]
     [Guid("C5F588C4-4D3D-4C6D-B033-6AB5E684E7E2")]
@@ -513,6 +568,8 @@ namespace BelreBex
         
         /// <summary>
         /// Загрузить из объекта GDI+ Bitmap (недоступна в OCX)
+        /// Bitmap and palette handles are passed as 32-bit ints, so this signature only carries
+        /// handles that fit in 32 bits.
         /// </summary>
         /// <param name="hBmp">
         /// Значение Bitmap.GetHbitmap()
@@ -534,6 +591,8 @@ namespace BelreBex
 
         /// <summary>
         /// Загрузить из памяти (массива данных)
+        /// The data is passed by reference as a SAFEARRAY; dataLen gives how many bytes to read
+        /// from it, and frame picks the page to decode.
         /// </summary>
         /// <param name="fileData">
         /// Массив данных в памяти
@@ -662,13 +721,15 @@ namespace BelreBex
         void Binarize(BinarizationMethodEnum method);
         
         /// <summary>
-        /// The angle is returned through the ref argument.
+        /// The angle is returned through the ref argument, matching the HRESULT-returning native
+        /// signature.
         /// </summary>
         [DispId(21)]
         void GetSkewAngle(ref float angle);
         
         /// <summary>
-        /// ksize goes to the component as-is.
+        /// ksize goes to the component as-is. ksize is the kernel size for the morphological
+        /// filters Despeckle, Dilate and Erode.
         /// </summary>
         [DispId(22)]
         void Despeckle(int ksize);
@@ -686,7 +747,7 @@ namespace BelreBex
         void Erode(int ksize);
         
         /// <summary>
-        /// The result is returned through pVal.
+        /// The result is returned through pVal; threshold is passed straight to the native test.
         /// </summary>
         [DispId(25)]
         void IsBlank(int threshold, ref bool pVal);
@@ -714,6 +775,8 @@ namespace BelreBex
         
         /// <summary>
         /// Возвращает последнюю ошибку
+        /// Native failures surface as COM exceptions; this call retrieves the component's text for
+        /// the most recent error.
         /// </summary>
         /// <param name="errorText">
         /// Сообщение об ошибке
@@ -730,7 +793,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string fileName);
         
         /// <summary>
-        /// pBuffer is an address carried in an int. stride counts bytes per row, including padding.
+        /// pBuffer is an address carried in an int. stride counts bytes per row, including padding,
+        /// so a 100-pixel-wide 24-bit buffer has a stride of at least 300.
         /// </summary>
         [DispId(41)]
         void LoadFromBuffer(int pBuffer, int Width, int Height, int stride, int Bpp);
@@ -767,6 +831,9 @@ namespace BelreBex
         /// </param>
         /// <param name="bottom">
         /// Нижняя граница
+        /// </param>
+        /// <param name="Image">
+        /// The cropped result is returned through Image by reference.
         /// </param>
         [DispId(46)]
         void Crop(int left, int top, int right, int bottom, [MarshalAs(UnmanagedType.Interface)] ref ImageObject Image);
@@ -810,6 +877,7 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.LicManager
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(LicManagerClass))]
     [Guid("D8124A6A-9FF8-410C-8FA4-9B13F07EC83E")]
     public interface LicManager : ILicManager
@@ -857,6 +925,8 @@ namespace BelreBex
     
     /// <summary>
     /// Класс GraphicsLib.IImageObjectCollection
+    /// Ordered collection of pages; SaveToFileTIFF writes the items as one multi-page TIFF in
+    /// collection order.
     /// </summary>
     [ComImport()]
     [Guid("85AE42AC-C64A-482E-BB36-745013068DC7")]
@@ -925,6 +995,7 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.ImageObjectCollection
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(ImageObjectCollectionClass))]
     [Guid("0E803DB7-DC91-49F8-8D95-C75B9D7BA476")]
     public interface ImageObjectCollection : IImageObjectCollection
@@ -980,8 +1051,8 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.ITwain
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(TwainClass))]
-    [ComSourceInterfaces("BelreBex._ITwainEvents\0\0")]
     [Guid("8A16E3E3-8508-445A-9A27-D3884C2053EA")]
     public interface Twain : ITwain, _ITwainEvents_Event
     {
@@ -1010,8 +1081,8 @@ namespace BelreBex
     /// <summary>
     /// Класс GraphicsLib.TIFFUtils
     /// </summary>
+    [ComImport()]
     [CoClass(typeof(TIFFUtilsClass))]
-    [ComSourceInterfaces("BelreBex._ITIFFUtilsEvents\0\0")]
     [Guid("D5C99AB8-2B82-46B7-941A-104210F8356D")]
     public interface TIFFUtils : ITIFFUtils, _ITIFFUtilsEvents_Event
     {
@@ -1112,10 +1183,18 @@ namespace BelreBex
         [DispId(9)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void ZoomOut();
+        
+        public virtual extern event _IImageViewerEvents_MouseDownEventHandler MouseDown;
+        
+        public virtual extern event _IImageViewerEvents_MouseUpEventHandler MouseUp;
+        
+        public virtual extern event _IImageViewerEvents_ImageLoadedEventHandler ImageLoaded;
     }
     
     /// <summary>
     /// Класс GraphicsLib.ILicManager
+    /// License interface. The out strings are BSTRs filled in by the native side through ref
+    /// parameters.
     /// </summary>
     [Guid("3A1F63F9-0C61-46D1-8DAB-C09C5EAC3802")]
     [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
@@ -1162,6 +1241,8 @@ namespace BelreBex
         
         /// <summary>
         /// Начать сканирование TWAIN
+        /// Any results are delivered through the _ITwainEvents connection point, not through a
+        /// return value.
         /// </summary>
         [DispId(1)]
         void Acquire();
@@ -1177,6 +1258,7 @@ namespace BelreBex
     {
         /// <summary>
         /// The DispIds 1 to 5 here must match TIFFUtilsClass.
+        /// Splits the source at pageNumber into two destination files.
         /// </summary>
         [DispId(1)]
         void SplitByPage(
@@ -1184,7 +1266,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string destFileName1, [MarshalAs(UnmanagedType.BStr)] string destFileName2);
         
         /// <summary>
-        /// The page sequence string is parsed by the component.
+        /// The page sequence string is parsed by the component. pageSequenceStr and nameTemplate
+        /// are passed as given; this binding does not parse them.
         /// </summary>
         [DispId(2)]
         void SplitByPages(
@@ -1193,7 +1276,7 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string pageSequenceStr);
         
         /// <summary>
-        /// portionSize is sent unchanged.
+        /// portionSize is sent unchanged. portionSize is the number of pages per output file.
         /// </summary>
         [DispId(3)]
         void SplitToPortions(
@@ -1201,7 +1284,7 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string nameTemplate, int portionSize);
         
         /// <summary>
-        /// Both arguments are file names.
+        /// Both arguments are file names. Combines fileName with otherFileName.
         /// </summary>
         [DispId(4)]
         void Merge(
