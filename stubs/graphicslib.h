@@ -110,6 +110,9 @@ struct ImageObject final : Com<ImageObject>
     virtual HRESULT Crop(int32_t left, int32_t top, int32_t right, int32_t bottom, ImageObject **image);
 };
 
+// A new stand-in object for the binding's CLSID, or nullptr for one it doesn't know.
+Unknown *Create(const GUID &clsid);
+
 // TIFF compression of the binding's TIFFCompressionEnum, or UndefinedCompression for the ones
 // ImageMagick can't write.
 CompressionType TiffCompression(int32_t compression);

@@ -129,9 +129,7 @@ __attribute__((constructor)) static void Start() { MagickWandGenesis(); }
 
 extern "C" HRESULT CoCreateInstance(const GUID &clsid, void *outer, uint32_t context, const GUID &iid, void **object)
 {
-    Unknown *created = nullptr;
-    if (SameGuid(clsid, "FB592E29-EF46-4BBA-A15C-8249ECD70AE9"))
-        created = new ImageObject();
+    Unknown *created = Create(clsid);
     if (!created)
     {
         *object = nullptr;
