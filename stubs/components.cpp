@@ -214,20 +214,19 @@ struct LicManager final : Com<LicManager>
 // Plain stand-in for the viewer control (a renderer): it keeps its zoom and page; nothing is drawn.
 struct ImageViewer final : Com<ImageViewer>
 {
-    int zoom = 0, page = 0, refreshes = 0;
+    int zoom = 0, page = 0;
     ImageViewer() : Com("4E656F47-A8F5-464A-90B2-D1825CC98BDE", "19DF1950-F74D-4834-BAC7-8972BD5A9EF4") {}
-    virtual HRESULT Refresh() { return refreshes++, S_OK; }
+    virtual HRESULT Refresh() { return S_OK; }
     virtual HRESULT ResetPages() { return page = 0, S_OK; }
     virtual HRESULT ZoomIn() { return zoom++, S_OK; }
     virtual HRESULT ZoomOut() { return zoom--, S_OK; }
 };
 
-// Plain stand-in for the scanner control (a device): it counts acquisitions; nothing is scanned.
+// Plain stand-in for the scanner control (a device): Acquire succeeds; nothing is scanned.
 struct Twain final : Com<Twain>
 {
-    int acquisitions = 0;
     Twain() : Com("9DD5241F-6AE5-4abf-9569-AB1598E42BD7", "8A16E3E3-8508-445A-9A27-D3884C2053EA") {}
-    virtual HRESULT Acquire() { return acquisitions++, S_OK; }
+    virtual HRESULT Acquire() { return S_OK; }
 };
 
 // Plain stand-in for the annotations: it keeps the lines and rectangles; nothing is drawn.

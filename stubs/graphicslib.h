@@ -76,6 +76,7 @@ struct ImageObject final : Com<ImageObject>
     HRESULT Gray(std::vector<unsigned char> &pixels, size_t &width, size_t &height);
     HRESULT Statistics(double &mean, double &deviation, const int32_t *rectangle);
     HRESULT Morphology(MorphologyMethod method, int32_t ksize);
+    HRESULT Turn(double degrees);
 
     virtual HRESULT LoadFromFile(BSTR fileName, int32_t frame);
     virtual HRESULT LoadFromBitmap(int32_t hBmp, int32_t hPalette);

@@ -218,23 +218,18 @@ HRESULT ImageObject::Negative()
     return MagickNegateImage(wand, MagickFalse) ? S_OK : FailMagick(wand);
 }
 
-HRESULT ImageObject::RotateRight()
+HRESULT ImageObject::Turn(double degrees)
 {
     NEED_IMAGE
     PixelWand *background = NewPixelWand();
-    bool done = MagickRotateImage(wand, background, 90);
+    bool done = MagickRotateImage(wand, background, degrees);
     DestroyPixelWand(background);
     return done ? S_OK : FailMagick(wand);
 }
 
-HRESULT ImageObject::RotateLeft()
-{
-    NEED_IMAGE
-    PixelWand *background = NewPixelWand();
-    bool done = MagickRotateImage(wand, background, 270);
-    DestroyPixelWand(background);
-    return done ? S_OK : FailMagick(wand);
-}
+HRESULT ImageObject::RotateRight() { return Turn(90); }
+
+HRESULT ImageObject::RotateLeft() { return Turn(270); }
 
 // angle in degrees clockwise; the interpolation method names its ImageMagick filter, the overflow
 // method what fills the canvas outside the turned image.
