@@ -721,15 +721,15 @@ namespace BelreBex
         void Binarize(BinarizationMethodEnum method);
         
         /// <summary>
-        /// The angle is returned through the ref argument, matching the HRESULT-returning native
-        /// signature.
+        /// The angle is returned through the ref argument.
+        /// This matches the HRESULT-returning native signature.
         /// </summary>
         [DispId(21)]
         void GetSkewAngle(ref float angle);
         
         /// <summary>
-        /// ksize goes to the component as-is. ksize is the kernel size for the morphological
-        /// filters Despeckle, Dilate and Erode.
+        /// ksize goes to the component as-is.
+        /// ksize is the kernel size for the morphological filters Despeckle, Dilate and Erode.
         /// </summary>
         [DispId(22)]
         void Despeckle(int ksize);
@@ -747,7 +747,8 @@ namespace BelreBex
         void Erode(int ksize);
         
         /// <summary>
-        /// The result is returned through pVal; threshold is passed straight to the native test.
+        /// The result is returned through pVal.
+        /// threshold is passed straight to the native test.
         /// </summary>
         [DispId(25)]
         void IsBlank(int threshold, ref bool pVal);
@@ -793,8 +794,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string fileName);
         
         /// <summary>
-        /// pBuffer is an address carried in an int. stride counts bytes per row, including padding,
-        /// so a 100-pixel-wide 24-bit buffer has a stride of at least 300.
+        /// pBuffer is an address carried in an int. stride counts bytes per row, including padding.
+        /// So a 100-pixel-wide 24-bit buffer has a stride of at least 300.
         /// </summary>
         [DispId(41)]
         void LoadFromBuffer(int pBuffer, int Width, int Height, int stride, int Bpp);
@@ -1266,8 +1267,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string destFileName1, [MarshalAs(UnmanagedType.BStr)] string destFileName2);
         
         /// <summary>
-        /// The page sequence string is parsed by the component. pageSequenceStr and nameTemplate
-        /// are passed as given; this binding does not parse them.
+        /// The page sequence string is parsed by the component.
+        /// pageSequenceStr and nameTemplate are passed as given; this binding does not parse them.
         /// </summary>
         [DispId(2)]
         void SplitByPages(
@@ -1276,7 +1277,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string pageSequenceStr);
         
         /// <summary>
-        /// portionSize is sent unchanged. portionSize is the number of pages per output file.
+        /// portionSize is sent unchanged.
+        /// portionSize is the number of pages per output file.
         /// </summary>
         [DispId(3)]
         void SplitToPortions(
@@ -1284,7 +1286,8 @@ namespace BelreBex
             [MarshalAs(UnmanagedType.BStr)] string nameTemplate, int portionSize);
         
         /// <summary>
-        /// Both arguments are file names. Combines fileName with otherFileName.
+        /// Both arguments are file names.
+        /// Combines fileName with otherFileName.
         /// </summary>
         [DispId(4)]
         void Merge(
