@@ -361,7 +361,8 @@ HRESULT ImageObject::Binarize(int32_t method)
     }
     std::vector<unsigned char> pixels;
     size_t width, height;
-    Gray(pixels, width, height);
+    if (HRESULT result = Gray(pixels, width, height))
+        return result;
     double histogram[256] = {};
     for (unsigned char level : pixels)
         histogram[level]++;
