@@ -180,7 +180,7 @@ namespace BelreBex
     /// Runtime-callable wrapper for the native annotation collection; every member is an extern
     /// call dispatched by COM, so the DispIds must stay identical to IAnnotationCollection.
     /// </summary>
-    [ComImport, Guid("1D0FA59D-A405-4DC5-93B4-1B3EFAEC6D4A"), TypeLibType((short) 2), ClassInterface((short) 0)]
+    [ComImport, Guid("1D0FA59D-A405-4DC5-93B4-1B3EFAEC6D4A"), TypeLibType(TypeLibTypeFlags.FCanCreate), ClassInterface(ClassInterfaceType.None)]
     public class AnnotationCollectionClass : IAnnotationCollection, AnnotationCollection
     {
         /// <summary>
