@@ -44,21 +44,21 @@ namespace BelreBex
         /// Called by the native viewer; the four integers are passed through unchanged, in the same
         /// order, to the MouseDown delegate.
         /// </summary>
-        public void MouseDown(int a, int b, int c, int d)
+        public void MouseDown(int x, int y, int imgx, int imgy)
         {
             // The null check is required because the callback can arrive while no managed handler
             // is attached; invoking a null delegate would throw back into native code.
             if (this.m_MouseDownDelegate != null)
             {
-                this.m_MouseDownDelegate(a, b, c, d);
+                this.m_MouseDownDelegate(x, y, imgx, imgy);
             }
         }
 
-        public void MouseUp(int a, int b, int c, int d)
+        public void MouseUp(int x, int y, int imgx, int imgy)
         {
             if (this.m_MouseUpDelegate != null)
             {
-                this.m_MouseUpDelegate(a, b, c, d);
+                this.m_MouseUpDelegate(x, y, imgx, imgy);
             }
         }
 
